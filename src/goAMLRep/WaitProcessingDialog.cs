@@ -8,6 +8,8 @@ namespace goAMLRep
   /// </summary>
   public sealed class WaitProcessingDialog
   {
+    private static Form frmProcessing;
+
     // Methods
     public static void ShowProcessingMessage()
     {
@@ -15,18 +17,35 @@ namespace goAMLRep
     }
 
     /// <summary>
-    /// The body is empty, so calling this has no visible effect and the text passed in is
-    /// discarded.
+    /// Shows a small window holding the text without waiting, painted at once so that it shows
+    /// while the caller works on; a call while one shows changes its text.
     /// </summary>
     public static void ShowProcessingMessage(string MessageText)
     {
+      if (frmProcessing == null)
+      {
+        frmProcessing = new Form();
+        frmProcessing.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+        frmProcessing.ControlBox = false;
+        frmProcessing.StartPosition = FormStartPosition.CenterScreen;
+        frmProcessing.ClientSize = new System.Drawing.Size(260, 50);
+        frmProcessing.Controls.Add(new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
+        frmProcessing.Show();
+      }
+      frmProcessing.Controls[0].Text = MessageText;
+      frmProcessing.Refresh();
     }
 
     /// <summary>
-    /// Also empty, so calling it without a prior Show call is harmless.
+    /// Closes the window, and does nothing when none shows.
     /// </summary>
     public static void HideProcessingMessage()
     {
+      if (frmProcessing != null)
+      {
+        frmProcessing.Close();
+        frmProcessing = null;
+      }
     }
   }
 }

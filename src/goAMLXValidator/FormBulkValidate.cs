@@ -174,7 +174,8 @@ namespace goAMLXValidator
                 else
                     blReturn = true;
             }
-            catch (System.Exception ex)
+            // A file that is not well formed goes on to ValidateFile, which reports it.
+            catch (System.Exception ex) when (!(ex is XmlException))
             {
                 message = message + "Error attempting to Validation against schema \n\n" + ex.Message;
             }
