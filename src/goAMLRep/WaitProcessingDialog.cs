@@ -33,7 +33,7 @@ namespace goAMLRep
         frmProcessing.Show();
       }
       frmProcessing.Controls[0].Text = MessageText;
-      frmProcessing.Refresh();
+      Application.DoEvents();
     }
 
     /// <summary>
