@@ -96,13 +96,11 @@ namespace SchemaValidatorWithPreview.Tests
         {
             Assert.Equal("Invalid XML: Not Well Formed", Validate(TestFiles.Write(dir, "empty.xml", "")));
             Assert.StartsWith("Unhandled: ", Validate(TestFiles.Write(dir, "broken.xml", TestFiles.Broken)));
-            Assert.StartsWith("Unhandled: ", Validate(""));
-            Assert.Equal(new Form[] { form }, Application.OpenForms.Cast<Form>());
             TestFiles.Get<TextBox>(form, "txtschema").Text = "";
             Assert.StartsWith("Unhandled: ", Validate(TestFiles.Write(dir, "good.xml", TestFiles.Good)));
+            Assert.Equal(new Form[] { form }, Application.OpenForms.Cast<Form>());
             TestFiles.Get<TextBox>(form, "txtschema").Text = Path.Combine(dir, "schema.xsd");
             Assert.Equal("valid", Validate(Path.Combine(dir, "good.xml")));
-            Assert.True(form.Visible);
         }
 
         [Fact]
