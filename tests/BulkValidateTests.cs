@@ -24,10 +24,10 @@ namespace SchemaValidatorWithPreview.Tests
         }
 
         /// <summary>Types the paths, clicks "Validate Folder" and closes its message box.</summary>
-        string ValidateFolder()
+        string ValidateFolder(string folder = null)
         {
             TestFiles.Get<TextBox>(form, "txtschema").Text = Path.Combine(dir, "schema.xsd");
-            TestFiles.Get<TextBox>(form, "txtXML").Text = dir;
+            TestFiles.Get<TextBox>(form, "txtXML").Text = folder ?? dir;
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -82,6 +82,19 @@ namespace SchemaValidatorWithPreview.Tests
 
             File.Delete(Path.Combine(dir, "bad.xml"));
             Assert.DoesNotContain("bad.xml", ValidateFolder());
+        }
+
+        [Fact]
+        public void ReportsAMissingSchemaOrFolderAndCanRunAgain()
+        {
+            TestFiles.Write(dir, "good.xml", TestFiles.Good);
+            File.Delete(Path.Combine(dir, "schema.xsd"));
+            Assert.Contains(Path.Combine(dir, "good.xml"), ValidateFolder());
+            Assert.StartsWith("Unhandled: ", Report("good_invalid.txt"));
+
+            ValidateFolder(Path.Combine(dir, "missing"));
+            Assert.True(TestFiles.Get<Button>(form, "cbBulkValidate").Enabled);
+            Assert.Equal(Cursors.Arrow, form.Cursor);
         }
 
         [Fact]

@@ -162,9 +162,10 @@ namespace goAMLXValidator
                     XmlSchemaValidationFlags.ReportValidationWarnings |
                     XmlSchemaValidationFlags.ProcessIdentityConstraints |
                     XmlSchemaValidationFlags.AllowXmlAttributes;
-                XmlReader reader = XmlReader.Create(xmlDoc, set);
-                while (reader.Read()) { }
-                reader.Close();
+                using (XmlReader reader = XmlReader.Create(xmlDoc, set))
+                {
+                    while (reader.Read()) { }
+                }
                 //read the indicator variable to determine if any validation error has occurred.
                 if (blValidationError)
                 {
@@ -174,10 +175,12 @@ namespace goAMLXValidator
                 else
                     blReturn = true;
             }
-            // A file that is not well formed goes on to ValidateFile, which reports it.
-            catch (System.Exception ex) when (!(ex is XmlException))
+            // A schema or file that cannot be read goes on to ValidateFile, which reports it.
+            catch (System.Exception ex)
             {
                 message = message + "Error attempting to Validation against schema \n\n" + ex.Message;
+                xmlDoc.Close();
+                throw;
             }
             return blReturn;
         }
@@ -260,16 +263,23 @@ namespace goAMLXValidator
         {
             this.Cursor = Cursors.WaitCursor;
             cbBulkValidate.Enabled = false;
-            // The summary is truncated before the scan so it lists only this run. ValidateFile
-            // then appends one path per invalid file.
-            File.WriteAllText(txtXML.Text + @"\AllInvalidFiles.txt", "");
-            ProcessDir(txtXML.Text, 0);
+            try
+            {
+                // The summary is truncated before the scan so it lists only this run. ValidateFile
+                // then appends one path per invalid file.
+                File.WriteAllText(txtXML.Text + @"\AllInvalidFiles.txt", "");
+                ProcessDir(txtXML.Text, 0);
 
-            // The invalid-file list is read back from the summary file that was written during the
-            // scan.
-            txtResult.Text = "Following files are invalid : \r\n" + File.ReadAllText(txtXML.Text + @"\AllInvalidFiles.txt");
+                // The invalid-file list is read back from the summary file that was written during the
+                // scan.
+                txtResult.Text = "Following files are invalid : \r\n" + File.ReadAllText(txtXML.Text + @"\AllInvalidFiles.txt");
+                MessageBox.Show("All files have been processed!");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
             cbBulkValidate.Enabled = true;
-            MessageBox.Show("All files have been processed!");
             this.Cursor = Cursors.Arrow;
         }
 
@@ -291,6 +301,7 @@ namespace goAMLXValidator
                     // An empty file is reported as not well formed without being parsed.
                     if (streamReader.BaseStream.Length <= 0)
                     {
+                        streamReader.Close();
                         // The report name drops the four-character extension, for example
                         // "C:\r\a.xml" becomes "C:\r\a_invalid.txt", beside the source file.
                         File.WriteAllText(sCurFile.Substring(0, sCurFile.Length - 4) + "_invalid.txt", "Invalid XML: Not Well Formed");
