@@ -10,7 +10,6 @@ namespace goAMLRep
   {
     private static Form frmProcessing;
 
-    // Methods
     public static void ShowProcessingMessage()
     {
       ShowProcessingMessage("Processing . . . . . Please Wait.");
