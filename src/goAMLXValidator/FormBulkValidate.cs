@@ -237,8 +237,7 @@ namespace goAMLXValidator
             // ASCII decoding turns every byte above 0x7F into '?', so non-ASCII text in the schema
             // is changed before it is parsed.
             string strSchema = System.Text.Encoding.ASCII.GetString(bytearray);
-            XmlSchema objSchema = new XmlSchema();
-            objSchema = XmlSchema.Read(new System.IO.StringReader(strSchema), null);
+            XmlSchema objSchema = XmlSchema.Read(new System.IO.StringReader(strSchema), null);
             return objSchema;
         }
         private XmlDocument GetXMLDocumentFromFile(string strFileName)
@@ -307,7 +306,7 @@ namespace goAMLXValidator
                         File.WriteAllText(sCurFile.Substring(0, sCurFile.Length - 4) + "_invalid.txt", "Invalid XML: Not Well Formed");
                         File.AppendAllText(txtXML.Text + @"\AllInvalidFiles.txt", sCurFile + "\r\n");
                     }
-                    else if (!ValidateXMLDoc(streamReader.BaseStream, ("CTR")) && !string.IsNullOrEmpty(_sbResult.ToString()))
+                    else if (!ValidateXMLDoc(streamReader.BaseStream, "CTR") && !string.IsNullOrEmpty(_sbResult.ToString()))
                     {
                         File.WriteAllText(sCurFile.Substring(0, sCurFile.Length - 4) + "_invalid.txt", _sbResult.ToString());
                         File.AppendAllText(txtXML.Text + @"\AllInvalidFiles.txt", sCurFile + "\r\n");
