@@ -22,7 +22,7 @@ namespace SchemaValidatorWithPreview
             Application.SetCompatibleTextRenderingDefault(false);
             // Only the exact character 'N' selects the single-file window, so any other value,
             // including lowercase 'n', opens the bulk window.
-            if (global::goAMLXValidator.Properties.Settings.Default.BulkValidate=='N')
+            if (Settings.Default.BulkValidate=='N')
             {
                 Application.Run(new Form1());
             } else
